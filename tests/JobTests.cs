@@ -13,7 +13,7 @@ public class JobTests
 	[Fact]
 	public void LoadingShowsTheLanguageThenLoadsTheGame()
 	{
-		Start();
+		Start();	// the host's start says how the levels are built; then load Loading again, a frame at a time
 		Engine.Reset();
 		Application.LoadLevel("Loading");
 		Engine.Frame();
