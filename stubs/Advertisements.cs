@@ -1,4 +1,5 @@
-// Stand-in for Unity Ads (rewarded video): ready once initialised; showing an ad finishes it at once.
+// Stand-in for Unity Ads (rewarded video): ready once initialised; showing an ad ends it at once, watched to the end
+// unless a test's own call (showResult) makes it end skipped or failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,6 +14,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		internal static ShowResult showResult = ShowResult.Finished;
 
 		public static bool isSupported
 		{
@@ -33,7 +35,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string zoneId, ShowOptions options)
 		{
 			Debug.Log("Unity Ads: video shown");
-			options.resultCallback(ShowResult.Finished);
+			options.resultCallback(showResult);
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +24,7 @@ static class Game
 	{
 		Engine.Reset();
 		UM_InAppPurchaseManager.answerPaid = false;
+		Advertisement.showResult = ShowResult.Finished;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + (proxyPort == 0 ? FreePort() : proxyPort));
 		if (!keepSaves)
 			Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 using static Game;
 
@@ -195,7 +196,12 @@ public class JobTests
 	public void RewardedVideoAddsFiftyCoins()
 	{
 		Start();
+		Advertisement.showResult = ShowResult.Skipped;
 		Do("open Settings", "click btn_video");
+		Assert.Equal(-1, Saved("TOTAL_COIN"));
+		Assert.True(Shown("btn_video"));
+		Advertisement.showResult = ShowResult.Finished;
+		Do("click btn_video");
 		Assert.Equal(50, Saved("TOTAL_COIN"));
 		Assert.False(Shown("btn_video"));
 		Assert.Equal("50", Label("Label - Coin2"));

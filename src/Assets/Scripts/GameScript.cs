@@ -564,7 +564,11 @@ public class GameScript : MonoBehaviour
 					Debug.Log("AWAS ios: " + (string) games_array[idx]["ios"]);
 					Debug.Log("AWAS android: " + (string) games_array[idx]["android"]);
 					
+#if UNITY_IOS
+					m_MainManager.strAWASURL = (string) games_array[idx]["ios"];
+#else
 					m_MainManager.strAWASURL = (string) games_array[idx]["android"];
+#endif
 					string image_url = "http://www.promo-server.example/AWAS/new_banners/" + (string) games_array[idx]["image"] + "_" + ext + ".jpg";
 					
 					StartCoroutine (DownloadImage (image_url));

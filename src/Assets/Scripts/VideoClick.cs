@@ -20,7 +20,8 @@ public class VideoClick : MonoBehaviour
 			ShowOptions options = new ShowOptions();
 			options.resultCallback = result => {
 				Debug.Log(result.ToString());
-				AddCoin();
+				if (result == ShowResult.Finished)
+					AddCoin();
 			};
 			Advertisement.Show(null, options);
 		}
