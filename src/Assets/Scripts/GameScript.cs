@@ -133,7 +133,7 @@ public class GameScript : MonoBehaviour
 				SA_Singleton<UM_AdManager>.instance.Init();
 			}
 #if UNITY_ANDROID || UNITY_IOS
-			m_MainManager.iBannerID = SA_Singleton<UM_AdManager>.instance.CreateAdBanner((TextAnchor) TextAnchor.LowerCenter);
+			m_MainManager.iBannerID = SA_Singleton<UM_AdManager>.instance.CreateAdBanner(TextAnchor.LowerCenter);
 #endif //UNITY_ANDROID || UNITY_IOS
 		}
 		else
@@ -221,13 +221,13 @@ public class GameScript : MonoBehaviour
 		GameObject.Find("01_home").SetActive(false);
 		GameObject.Find("03_play").SetActive(false);
 		
-		m_MainManager.m_MusicSource = GameObject.Find("MusicSource").GetComponent<AudioSource>() as AudioSource;
-		m_MainManager.m_SoundSource = GameObject.Find("GameController").GetComponent<AudioSource>() as AudioSource;
+		m_MainManager.m_MusicSource = GameObject.Find("MusicSource").GetComponent<AudioSource>();
+		m_MainManager.m_SoundSource = GameObject.Find("GameController").GetComponent<AudioSource>();
 		
 		CheckSound();
 		
-		((ToggleButton) GameObject.Find("toggle_on").GetComponent<ToggleButton>()).SendMessage("UpdateButton");
-		((ToggleButton) GameObject.Find("toggle_on2").GetComponent<ToggleButton>()).SendMessage("UpdateButton");
+		GameObject.Find("toggle_on").GetComponent<ToggleButton>().SendMessage("UpdateButton");
+		GameObject.Find("toggle_on2").GetComponent<ToggleButton>().SendMessage("UpdateButton");
 		
 		m_MainManager.iScore = 0;
 		m_MainManager.SetScore(0);

@@ -82,7 +82,7 @@ public class UseClick : MonoBehaviour
 		m_MainManager.btnSettings.SetActive (true);
 		m_MainManager.btnStore.SetActive (true);
 		
-		UISprite am = (UISprite)m_MainManager.m_Penguin.GetComponent<UISprite> ();
+		UISprite am = m_MainManager.m_Penguin.GetComponent<UISprite> ();
 		am.spriteName = "car" + (m_MainManager.iSelectedCar + 1);
 		
 		m_MainManager.m_GameController.SendMessage ("SetupPlayer");
