@@ -82,8 +82,8 @@ public class UseClick : MonoBehaviour
 		m_MainManager.btnSettings.SetActive (true);
 		m_MainManager.btnStore.SetActive (true);
 		
-		UISprite am = m_MainManager.m_Penguin.GetComponent<UISprite> ();
-		am.spriteName = "car" + (m_MainManager.iSelectedCar + 1);
+		UISprite body = m_MainManager.m_Penguin.GetComponent<UISprite> ();
+		body.spriteName = "car" + (m_MainManager.iSelectedCar + 1);
 		
 		m_MainManager.m_GameController.SendMessage ("SetupPlayer");
 	}
