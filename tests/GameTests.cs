@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, through the example's scenes, then the rules that each job rests on.
+// One test for each thing the game does, through the example's scenes, then the rules that each rests on.
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -9,7 +9,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static Game;
 
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void LoadingShowsTheLanguageThenLoadsTheGame()
